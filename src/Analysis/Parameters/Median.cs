@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace IxmeLia.Analysis.Parameters
+{
+    class Median : Parameter
+    {
+        public override string Name { get { return "Median"; } }
+
+        /// <summary>
+        /// Uses the whole waveform regardless of start and end. With an even count, it takes the
+        /// upper middle value.
+        /// </summary>
+        public override double Calculate(Waveform aw, int start, int end)
+        {
+            List<double> dataSet = aw.Data;
+
+            List<double> sorted = dataSet.ToList();
+            sorted.Sort();
+
+            return sorted[sorted.Count / 2];
+        }
+    }
+}

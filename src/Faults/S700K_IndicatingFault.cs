@@ -1,0 +1,20 @@
+using IxmeLia.Analysis.Models;
+
+namespace IxmeLia.Faults
+{
+    /// <summary>
+    /// Overrides no scoring here, so its confidence comes from the Fault base class.
+    /// </summary>
+    internal class S700K_IndicatingFault : Fault
+    {
+        public S700K_IndicatingFault(LogHandler log)
+            : base(log)
+        {
+        }
+
+        public override string Name
+        {
+            get { return "Indicating circuit high resistance"; }
+        }
+    }
+}

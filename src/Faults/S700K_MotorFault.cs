@@ -1,0 +1,20 @@
+using IxmeLia.Analysis.Models;
+
+namespace IxmeLia.Faults
+{
+    /// <summary>
+    /// Only the name is set here; scoring comes from the Fault base class.
+    /// </summary>
+    internal class S700K_MotorFault : Fault
+    {
+        public S700K_MotorFault(LogHandler log)
+            : base(log)
+        {
+        }
+
+        public override string Name
+        {
+            get { return "Motor fault"; }
+        }
+    }
+}
