@@ -39,7 +39,7 @@ namespace IxmeLia
         {
             if (e.Data.GetDataPresent("SensorDrag"))
             {
-                var sensor = e.Data.GetData("SensorDrag") as Trace;
+                var sensor = e.Data.GetData("SensorDrag") as Controls.Trace;
                 var snd = sender as ListBox;
 
                 // A plot is added only when the drop target lists PlotContainer items; the dropped

@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight.Ioc;
 using IxmeLia.Controls;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace IxmeLia
 {

@@ -1,4 +1,3 @@
-using IxmeLia.Analysis.Models;
 
 namespace IxmeLia.Faults
 {

@@ -1,5 +1,4 @@
 using IxmeLia.Analysis;
-using IxmeLia.Analysis.Models;
 using IxmeLia.Analysis.Parameters;
 using IxmeLia.Controls;
 

@@ -1,6 +1,5 @@
 using System;
 using IxmeLia.Analysis;
-using IxmeLia.Analysis.Models;
 using IxmeLia.Analysis.Parameters;
 using IxmeLia.Controls;
 

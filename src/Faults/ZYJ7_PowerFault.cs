@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using IxmeLia.Analysis;
-using IxmeLia.Analysis.Models;
 using IxmeLia.Analysis.Parameters;
 using IxmeLia.Controls;
 
