@@ -104,7 +104,6 @@ namespace IxmeLia
                 tracebase_I1.LinkedWaveform.AddData(uwi_buffer[i], 200, position);
                 tracebase_I2.LinkedWaveform.AddData(vwi_buffer[i], 200, position);
                 tracebase_I3.LinkedWaveform.AddData(wwi_buffer[i], 200, position);
-                break;
             }
 
 
@@ -189,7 +188,6 @@ namespace IxmeLia
                 tracedata_I1.LinkedWaveform.AddData(uwi_buffer[i], 200, position);
                 tracedata_I2.LinkedWaveform.AddData(vwi_buffer[i], 200, position);
                 tracedata_I3.LinkedWaveform.AddData(wwi_buffer[i], 200, position);
-                break ;
             }
             datarecord.TraceCollection.Add(tracedata_V1);
             datarecord.TraceCollection.Add(tracedata_V2);
@@ -391,7 +389,6 @@ namespace IxmeLia
                 // with the electrical traces.
                 tracebase_Pres1.LinkedWaveform.AddData(pres1_buffer[i], 200, position);
                 tracebase_Pres2.LinkedWaveform.AddData(pres2_buffer[i], 200, position);
-                break ;
             }
 
             baserecord.TraceCollection.Add(tracebase_V1);
@@ -478,7 +475,6 @@ namespace IxmeLia
                 tracedata_I3.LinkedWaveform.AddData(wwi_buffer[i], 200, position);
                 tracedata_Pres1.LinkedWaveform.AddData(pres1_buffer[i], 200, position);
                 tracedata_Pres2.LinkedWaveform.AddData(pres2_buffer[i], 200, position);
-                break;
             }
             datarecord.TraceCollection.Add(tracedata_V1);
             datarecord.TraceCollection.Add(tracedata_V2);
