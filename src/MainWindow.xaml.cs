@@ -27,9 +27,9 @@ namespace IxmeLia
 
         private void Sensor_DragEnter(object sender, DragEventArgs e)
         {
-            // Refuses drags whose data lacks the "myFormat" entry and drags that start on the same
+            // Refuses drags whose data lacks the "SensorDrag" entry and drags that start on the same
             // element.
-            if (!e.Data.GetDataPresent("myFormat") || sender == e.Source)
+            if (!e.Data.GetDataPresent("SensorDrag") || sender == e.Source)
             {
                 e.Effects = DragDropEffects.None;
             }

@@ -43,7 +43,7 @@ namespace IxmeLia.Controls
                     // The original source may be a child element, so the code walks up to the
                     // ListBoxItem container.
                     ListBoxItem listViewItem = FindAncestor<ListBoxItem>((DependencyObject) e.OriginalSource);
-                    if (listView == null) return;
+                    if (listView == null || listViewItem == null) return;
                     // The item is null when the press was not on a list item; no drag starts in
                     // that case.
                     var uiElement = listView.ItemContainerGenerator.ItemFromContainer(listViewItem) as Trace;
