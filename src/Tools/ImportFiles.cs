@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using IxmeLia.Analysis;
@@ -70,9 +71,8 @@ namespace IxmeLia.Tools
                         {
                             case 1:
                                 // Columns 1 and 2 are joined without a separator and must match
-                                // "yyyy/M/dHH:mm:ss" as one string; the null provider means the
-                                // current culture.
-                                record = new Record(DateTime.ParseExact((words[1].Trim() + words[2].Trim()), "yyyy/M/dHH:mm:ss", null), pointMachine, SetBasetrace, Log)
+                                // "yyyy/M/dHH:mm:ss" as one string, whatever the current culture.
+                                record = new Record(DateTime.ParseExact((words[1].Trim() + words[2].Trim()), "yyyy/M/dHH:mm:ss", CultureInfo.InvariantCulture), pointMachine, SetBasetrace, Log)
                                 {
                                     FileName = name[0].Trim()
                                 };
@@ -81,7 +81,7 @@ namespace IxmeLia.Tools
                             case 2:
                                 // A non-numeric value here is not caught locally and ends the
                                 // whole load through the outer catch.
-                                var mainEngineCurrent = Convert.ToDouble(words[1]);
+                                var mainEngineCurrent = Convert.ToDouble(words[1], CultureInfo.InvariantCulture);
                                 break;
                             case 3:
                                 direction = words[1];
@@ -90,37 +90,40 @@ namespace IxmeLia.Tools
                             default:
                                 try
                                 {
-                                    // Counted before parsing, so a row failing part-way still
-                                    // counts and leaves earlier lists one entry longer than later
-                                    // ones.
-                                    dataLength++;
                                     // Currents 1 and 2 scale by 100 per unit, current 3 by 150:
                                     // 0.2 becomes 20 and 30.
-                                    currentList1.Add(Convert.ToDouble(words[1]) * 500.0 / 5);
-                                    currentList2.Add(Convert.ToDouble(words[2]) * 500.0 / 5);
-                                    currentList3.Add(Convert.ToDouble(words[3]) * 750.0 / 5);
+                                    currentList1.Add(Convert.ToDouble(words[1], CultureInfo.InvariantCulture) * 500.0 / 5);
+                                    currentList2.Add(Convert.ToDouble(words[2], CultureInfo.InvariantCulture) * 500.0 / 5);
+                                    currentList3.Add(Convert.ToDouble(words[3], CultureInfo.InvariantCulture) * 750.0 / 5);
                                     // Voltage 1 becomes (v*1.039+0.083)*12.5, so 1.0 gives 14.025;
                                     // voltages 2 and 3 use 12.5 with no gain or only the 0.080
                                     // offset.
-                                    voltageList1.Add(((Convert.ToDouble(words[4]) * 1.039) + 0.083) * 50.0 / 4);
-                                    voltageList2.Add((Convert.ToDouble(words[5])) * 50.0 / 4);
-                                    voltageList3.Add((Convert.ToDouble(words[6]) + 0.080) * 50.0 / 4);
+                                    voltageList1.Add(((Convert.ToDouble(words[4], CultureInfo.InvariantCulture) * 1.039) + 0.083) * 50.0 / 4);
+                                    voltageList2.Add((Convert.ToDouble(words[5], CultureInfo.InvariantCulture)) * 50.0 / 4);
+                                    voltageList3.Add((Convert.ToDouble(words[6], CultureInfo.InvariantCulture) + 0.080) * 50.0 / 4);
                                     // Per-sample product of the current and voltage lists of the
                                     // same phase; the power trace averages these.
                                     forcesList1.Add(currentList1.Last() * voltageList1.Last());
                                     forcesList2.Add(currentList2.Last() * voltageList2.Last());
                                     forcesList3.Add(currentList3.Last() * voltageList3.Last());
                                     // Displacement scales by 150 per unit, so 2.0 becomes 300.
-                                    displacementList.Add(Convert.ToDouble(words[7]) * 1500.0 / 10);
+                                    displacementList.Add(Convert.ToDouble(words[7], CultureInfo.InvariantCulture) * 1500.0 / 10);
                                     // Column 8 is not read. Pressures scale by 300*0.0689 = 20.67
-                                    // per unit. Rows need at least 11 columns; a shorter row
-                                    // throws IndexOutOfRangeException, which the catch below does
-                                    // not handle.
-                                    pressureList1.Add(Convert.ToDouble(words[9]) * 300 * 0.0689);
-                                    pressureList2.Add(Convert.ToDouble(words[10]) * 300 * 0.0689);
+                                    // per unit. Rows need at least 11 columns; a shorter row is
+                                    // left out like one with a value that does not parse.
+                                    pressureList1.Add(Convert.ToDouble(words[9], CultureInfo.InvariantCulture) * 300 * 0.0689);
+                                    pressureList2.Add(Convert.ToDouble(words[10], CultureInfo.InvariantCulture) * 300 * 0.0689);
+                                    // Counted once the whole row is read.
+                                    dataLength++;
                                 }
-                                catch (FormatException exception)
+                                catch (Exception exception) when (exception is FormatException || exception is IndexOutOfRangeException)
                                 {
+                                    // The lists this row reached give their entry back, so every
+                                    // list stays dataLength long and samples stay aligned.
+                                    foreach (var list in new[] { currentList1, currentList2, currentList3, voltageList1, voltageList2, voltageList3, forcesList1, forcesList2, forcesList3, displacementList, pressureList1, pressureList2 })
+                                    {
+                                        list.RemoveRange(dataLength, list.Count - dataLength);
+                                    }
                                     Log($"Invalid input '{line}' found on line {line_number} when reading file {fileInfo.Name}\n" + exception);
                                 }
 
@@ -266,7 +269,7 @@ namespace IxmeLia.Tools
             }
             catch (Exception exception)
             {
-                // Header, short-row and other failures end here; earlier log entries stay and the
+                // Header and other failures end here; earlier log entries stay and the
                 // partly built record or null is returned.
                 Log(exception);
             }

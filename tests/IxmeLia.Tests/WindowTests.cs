@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using IxmeLia.Controls;
 using IxmeLia.Plots;
@@ -44,25 +45,40 @@ namespace IxmeLia.Tests
         [Fact]
         public void LoadTSV_ReadsARecordingIntoARecordWithTheMachinesTraces()
         {
-            var record = Load("P12-run3.tsv", Recordings.Lines(1, "LR"), "ZD6");
+            var lines = Recordings.Lines(1, "LR");
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Record record;
+            try
+            {
+                record = Load("P12-run3.tsv", lines, "ZD6");
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
 
+            Assert.Equal(new DateTime(2024, 5, 13, 12, 0, 0), record.TimeStamp);
             Assert.Equal("P12", record.FileName);
             Assert.Equal("LR", record.Direction);
             Assert.Equal(new[] { "Voltage 1", "Current 1", "Displacement" }, record.TraceCollection.Select(t => t.SensorName));
-            Assert.NotEmpty(record.TraceByName("Current 1").LinkedWaveform.Data);
+            Assert.Equal(220, record.TraceByName("Voltage 1").LinkedWaveform.Data.Max(), 6);
             Assert.Contains("traces added 3\n", mvm.LogText);
         }
 
         [Fact]
-        public void LoadTSV_LogsARowWithAWordAndGoesOn()
+        public void LoadTSV_LogsAndLeavesOutARowWithAWordOrTooFewColumns()
         {
+            var clean = Load("P0.tsv", Recordings.Lines(1, "LR"));
             var lines = Recordings.Lines(1, "LR");
-            lines.Insert(10, "6\tvolts\t0\t0\t0\t0\t0\t0\t0\t0\t0");
+            lines.Insert(10, "6\t0\t0\t0\t0\tvolts\t0\t0\t0\t0\t0");
+            lines.Add("");
 
             var record = Load("P1.tsv", lines);
 
-            Assert.Contains("'6\tvolts\t0\t0\t0\t0\t0\t0\t0\t0\t0' found on line 11", mvm.LogText);
-            Assert.Contains("traces added 8\n", mvm.LogText);
+            Assert.Contains("'6\t0\t0\t0\t0\tvolts\t0\t0\t0\t0\t0' found on line 11", mvm.LogText);
+            Assert.Contains("'' found on line " + lines.Count, mvm.LogText);
+            Assert.Equal(clean.TraceCollection.Select(t => t.LinkedWaveform.Data.ToArray()).ToArray(), record.TraceCollection.Select(t => t.LinkedWaveform.Data.ToArray()).ToArray());
             Assert.True(record.CheckPhasesValid());
         }
 
