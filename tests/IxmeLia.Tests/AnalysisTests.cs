@@ -4,6 +4,7 @@ using System.Linq;
 using IxmeLia.Analysis;
 using IxmeLia.Analysis.Assets;
 using IxmeLia.Analysis.Features;
+using IxmeLia.Analysis.Parameters;
 using IxmeLia.Controls;
 using Xunit;
 using Record = IxmeLia.Controls.Record;
@@ -65,6 +66,34 @@ namespace IxmeLia.Tests
             Assert.Equal(0, bounds.First());
             Assert.Equal(waveform.Data.Count - 1, bounds.Last());
             Assert.Equal(bounds.OrderBy(b => b), bounds);
+        }
+
+        [Fact]
+        public void Populate_EndsAShortMoveAfterItsStartAndNotAtTheUnlockTrough()
+        {
+            // Inrush ends after the fall at 5, unlock at the trough at 8; the split at 29 is
+            // within 30 points of that trough.
+            var waveform = new Waveform { Data = Enumerable.Repeat(2.0, 40).ToList() };
+            waveform.Data[1] = 10;
+            waveform.PopulatePoints();
+            waveform.Points[5].PreviousTransition = TransitionType.Fall;
+            waveform.Points[8].Type = PointType.Trough;
+
+            foreach (var machine in new PointMachine[] { new PointMachine_S700K(null), new PointMachine_ZD6(null), new PointMachine_ZYJ7(null) })
+            {
+                var record = new Record(DateTime.Now, null, null, o => { });
+                machine.Populate(record, waveform);
+                Assert.Equal(9, record.Phases["move"].Start);
+                Assert.Equal(29, record.Phases["move"].End);
+            }
+        }
+
+        [Fact]
+        public void Median_OfAPhaseTakesOnlyThePhasesSamples()
+        {
+            var waveform = new Waveform { Data = new List<double> { 9, 9, 9, 1, 2, 3 } };
+
+            Assert.Equal(2, Parameter.ParamByName("Median").Calculate(waveform, new Phase { Start = 3, End = 6 }));
         }
     }
 }

@@ -75,9 +75,9 @@ namespace IxmeLia.Analysis.Assets
 						{
 							rec.Phases["move"].End = i;
 							rec.Phases["lock"].Start = i + 1;
-							// The nearest-window trough with the highest index overrides the
-							// computed split.
-							for (int j = Math.Min(i + 30, wf.Points.Count - 1); j > Math.Max(i - 30, 0); j--)
+							// The nearest-window trough with the highest index after the move
+							// start overrides the computed split.
+							for (int j = Math.Min(i + 30, wf.Points.Count - 1); j > Math.Max(i - 30, rec.Phases["move"].Start.Value); j--)
 							{
 								if (wf.Points[j].Type == PointType.Trough)
 								{

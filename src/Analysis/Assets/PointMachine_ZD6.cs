@@ -78,9 +78,9 @@ namespace IxmeLia.Analysis.Assets
 							rec.Phases["move"].End = i;
 							rec.Phases["lock"].Start = i + 1;
 							// A trough within 30 points is used instead; the scan runs downward,
-							// so the highest-index trough in the window wins, and index
-							// Max(i-30,0) itself is never checked.
-							for (int j = Math.Min(i + 30, wf.Points.Count - 1); j > Math.Max(i - 30, 0); j--)
+							// so the highest-index trough in the window wins, and neither index
+							// i-30 nor the move start itself is checked.
+							for (int j = Math.Min(i + 30, wf.Points.Count - 1); j > Math.Max(i - 30, rec.Phases["move"].Start.Value); j--)
 							{
 								if (wf.Points[j].Type == PointType.Trough)
 								{

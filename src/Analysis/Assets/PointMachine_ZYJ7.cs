@@ -78,9 +78,9 @@ namespace IxmeLia.Analysis.Assets
 						{
 							rec.Phases["move"].End = i;
 							rec.Phases["lock"].Start = i + 1;
-							// Searches 30 points either side, highest index first; the lower bound
-							// is exclusive.
-							for (int j = Math.Min(i + 30, wf.Points.Count - 1); j > Math.Max(i - 30, 0); j--)
+							// Searches 30 points either side within the move phase, highest index
+							// first; the lower bound is exclusive.
+							for (int j = Math.Min(i + 30, wf.Points.Count - 1); j > Math.Max(i - 30, rec.Phases["move"].Start.Value); j--)
 							{
 								if (wf.Points[j].Type == PointType.Trough)
 								{

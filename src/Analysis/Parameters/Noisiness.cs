@@ -21,8 +21,10 @@ namespace IxmeLia.Analysis.Parameters
                 noise += Math.Abs(points[i] - points[i-1]);
             }
 
-            // Mean absolute step between samples. A range of one sample or fewer divides by zero
-            // or by a negative value.
+            // Mean absolute step between samples; a range with no step returns 0.
+            if (end - start <= 0)
+                return 0;
+
             return noise / (end - start);
         }
     }

@@ -9,8 +9,8 @@ namespace IxmeLia.Analysis.Parameters
         public override double Calculate(Waveform aw, int start, int end)
         {
             List<double> points = aw.Data;
-            // Starts at 0, so a range with only negative values, or an empty range, returns 0.
-            double max = 0;
+            // Starts at the first sample of the range; an empty range returns 0.
+            double max = start < end ? points[start] : 0;
 
             for (int i = start; i < end; i++)
             {
