@@ -34,15 +34,15 @@ namespace IxmeLia.Tools
                     // "P12-run3.tsv" gives "P12".
                     var name = fileInfo.Name.Split('.')[0].Split('-');
 
-                    var forcesList1 = new List<double>();
-                    var forcesList2 = new List<double>();
-                    var forcesList3 = new List<double>();
-                    var currentList1 = new List<double>();
-                    var currentList2 = new List<double>();
-                    var currentList3 = new List<double>();
+                    var powerList1 = new List<double>();
+                    var powerList2 = new List<double>();
+                    var powerList3 = new List<double>();
                     var voltageList1 = new List<double>();
                     var voltageList2 = new List<double>();
                     var voltageList3 = new List<double>();
+                    var currentList1 = new List<double>();
+                    var currentList2 = new List<double>();
+                    var currentList3 = new List<double>();
                     var displacementList = new List<double>();
                     var pressureList1 = new List<double>();
                     var pressureList2 = new List<double>();
@@ -90,22 +90,22 @@ namespace IxmeLia.Tools
                             default:
                                 try
                                 {
-                                    // Currents 1 and 2 scale by 100 per unit, current 3 by 150:
+                                    // Voltages 1 and 2 scale by 100 per unit, voltage 3 by 150:
                                     // 0.2 becomes 20 and 30.
-                                    currentList1.Add(Convert.ToDouble(words[1], CultureInfo.InvariantCulture) * 500.0 / 5);
-                                    currentList2.Add(Convert.ToDouble(words[2], CultureInfo.InvariantCulture) * 500.0 / 5);
-                                    currentList3.Add(Convert.ToDouble(words[3], CultureInfo.InvariantCulture) * 750.0 / 5);
-                                    // Voltage 1 becomes (v*1.039+0.083)*12.5, so 1.0 gives 14.025;
-                                    // voltages 2 and 3 use 12.5 with no gain or only the 0.080
+                                    voltageList1.Add(Convert.ToDouble(words[1], CultureInfo.InvariantCulture) * 500.0 / 5);
+                                    voltageList2.Add(Convert.ToDouble(words[2], CultureInfo.InvariantCulture) * 500.0 / 5);
+                                    voltageList3.Add(Convert.ToDouble(words[3], CultureInfo.InvariantCulture) * 750.0 / 5);
+                                    // Current 1 becomes (i*1.039+0.083)*12.5, so 1.0 gives 14.025;
+                                    // currents 2 and 3 use 12.5 with no gain or only the 0.080
                                     // offset.
-                                    voltageList1.Add(((Convert.ToDouble(words[4], CultureInfo.InvariantCulture) * 1.039) + 0.083) * 50.0 / 4);
-                                    voltageList2.Add((Convert.ToDouble(words[5], CultureInfo.InvariantCulture)) * 50.0 / 4);
-                                    voltageList3.Add((Convert.ToDouble(words[6], CultureInfo.InvariantCulture) + 0.080) * 50.0 / 4);
+                                    currentList1.Add(((Convert.ToDouble(words[4], CultureInfo.InvariantCulture) * 1.039) + 0.083) * 50.0 / 4);
+                                    currentList2.Add((Convert.ToDouble(words[5], CultureInfo.InvariantCulture)) * 50.0 / 4);
+                                    currentList3.Add((Convert.ToDouble(words[6], CultureInfo.InvariantCulture) + 0.080) * 50.0 / 4);
                                     // Per-sample product of the current and voltage lists of the
                                     // same phase; the power trace averages these.
-                                    forcesList1.Add(currentList1.Last() * voltageList1.Last());
-                                    forcesList2.Add(currentList2.Last() * voltageList2.Last());
-                                    forcesList3.Add(currentList3.Last() * voltageList3.Last());
+                                    powerList1.Add(voltageList1.Last() * currentList1.Last());
+                                    powerList2.Add(voltageList2.Last() * currentList2.Last());
+                                    powerList3.Add(voltageList3.Last() * currentList3.Last());
                                     // Displacement scales by 150 per unit, so 2.0 becomes 300.
                                     displacementList.Add(Convert.ToDouble(words[7], CultureInfo.InvariantCulture) * 1500.0 / 10);
                                     // Column 8 is not read. Pressures scale by 300*0.0689 = 20.67
@@ -120,7 +120,7 @@ namespace IxmeLia.Tools
                                 {
                                     // The lists this row reached give their entry back, so every
                                     // list stays dataLength long and samples stay aligned.
-                                    foreach (var list in new[] { currentList1, currentList2, currentList3, voltageList1, voltageList2, voltageList3, forcesList1, forcesList2, forcesList3, displacementList, pressureList1, pressureList2 })
+                                    foreach (var list in new[] { voltageList1, voltageList2, voltageList3, currentList1, currentList2, currentList3, powerList1, powerList2, powerList3, displacementList, pressureList1, pressureList2 })
                                     {
                                         list.RemoveRange(dataLength, list.Count - dataLength);
                                     }
@@ -140,20 +140,20 @@ namespace IxmeLia.Tools
                     // Fill the traces
                     for (var iter = 200; iter < dataLength - 200; iter++)
                     {
-                        double force_sum1 = 0;
-                        double force_sum2 = 0;
-                        double force_sum3 = 0;
+                        double power_sum1 = 0;
+                        double power_sum2 = 0;
+                        double power_sum3 = 0;
 
                         // Window covers iter-200 to iter+199. power_val is the mean summed
                         // product, so constant products 10, 20 and 30 give 60.
                         for (int iter2 = iter - 200; iter2 < iter + 200; iter2++)
                         {
-                            force_sum1 += forcesList1[iter2];
-                            force_sum2 += forcesList2[iter2];
-                            force_sum3 += forcesList3[iter2];
+                            power_sum1 += powerList1[iter2];
+                            power_sum2 += powerList2[iter2];
+                            power_sum3 += powerList3[iter2];
                         }
 
-                        double power_val = (force_sum1 + force_sum2 + force_sum3)/400;
+                        double power_val = (power_sum1 + power_sum2 + power_sum3)/400;
 
                         // Matched on the exact Name string; any other name fills no traces.
                         switch (pointMachine.Name)
@@ -162,12 +162,12 @@ namespace IxmeLia.Tools
                                 // Position is taken from the power trace first and passed to every
                                 // other trace, so all traces share the same position per sample.
                                 position = power.LinkedWaveform.AddDataWithPositionCheck(power_val, 50.0, 200);
-                                voltage1.LinkedWaveform.AddData(currentList1[iter], 200, position);
-                                voltage2.LinkedWaveform.AddData(currentList2[iter], 200, position);
-                                voltage3.LinkedWaveform.AddData(currentList3[iter], 200, position);
-                                current1.LinkedWaveform.AddData(voltageList1[iter], 200, position);
-                                current2.LinkedWaveform.AddData(voltageList2[iter], 200, position);
-                                current3.LinkedWaveform.AddData(voltageList3[iter], 200, position);
+                                voltage1.LinkedWaveform.AddData(voltageList1[iter], 200, position);
+                                voltage2.LinkedWaveform.AddData(voltageList2[iter], 200, position);
+                                voltage3.LinkedWaveform.AddData(voltageList3[iter], 200, position);
+                                current1.LinkedWaveform.AddData(currentList1[iter], 200, position);
+                                current2.LinkedWaveform.AddData(currentList2[iter], 200, position);
+                                current3.LinkedWaveform.AddData(currentList3[iter], 200, position);
                                 displacement.LinkedWaveform.AddData(displacementList[iter], 200, position);
 
                                 break;
@@ -176,24 +176,24 @@ namespace IxmeLia.Tools
                                 // the phase 2 lists.
                                 if (direction == "RL")
                                 {
-                                    position = current1.LinkedWaveform.AddDataWithPositionCheck(voltageList1[iter], .5, 200);
-                                    voltage1.LinkedWaveform.AddData(currentList1[iter], 200, position);
+                                    position = current1.LinkedWaveform.AddDataWithPositionCheck(currentList1[iter], .5, 200);
+                                    voltage1.LinkedWaveform.AddData(voltageList1[iter], 200, position);
                                 }
                                 else if (direction == "LR")
                                 {
-                                    position = current1.LinkedWaveform.AddDataWithPositionCheck(voltageList2[iter], .5, 200);
-                                    voltage1.LinkedWaveform.AddData(currentList2[iter], 200, position);
+                                    position = current1.LinkedWaveform.AddDataWithPositionCheck(currentList2[iter], .5, 200);
+                                    voltage1.LinkedWaveform.AddData(voltageList2[iter], 200, position);
                                 }
                                 displacement.LinkedWaveform.AddData(displacementList[iter], 200, position);
                                 break;
                             case "ZYJ7":
                                 position = power.LinkedWaveform.AddDataWithPositionCheck(power_val, 5, 200);
-                                voltage1.LinkedWaveform.AddData(currentList1[iter], 200, position);
-                                voltage2.LinkedWaveform.AddData(currentList2[iter], 200, position);
-                                voltage3.LinkedWaveform.AddData(currentList3[iter], 200, position);
-                                current1.LinkedWaveform.AddData(voltageList1[iter], 200, position);
-                                current2.LinkedWaveform.AddData(voltageList2[iter], 200, position);
-                                current3.LinkedWaveform.AddData(voltageList3[iter], 200, position);
+                                voltage1.LinkedWaveform.AddData(voltageList1[iter], 200, position);
+                                voltage2.LinkedWaveform.AddData(voltageList2[iter], 200, position);
+                                voltage3.LinkedWaveform.AddData(voltageList3[iter], 200, position);
+                                current1.LinkedWaveform.AddData(currentList1[iter], 200, position);
+                                current2.LinkedWaveform.AddData(currentList2[iter], 200, position);
+                                current3.LinkedWaveform.AddData(currentList3[iter], 200, position);
                                 displacement.LinkedWaveform.AddData(displacementList[iter], 200, position);
                                 pressure1.LinkedWaveform.AddData(pressureList1[iter], 200, position);
                                 pressure2.LinkedWaveform.AddData(pressureList2[iter], 200, position);
