@@ -54,16 +54,16 @@ namespace IxmeLia
             {
                 // The voltage scale is 100 for channels 1 and 2 and 150 for channel 3. For
                 // example, an input of 2.2 gives 220 on channel 1 and 330 on channel 3.
-                uwv_buffer.Add(Convert.ToDouble(base_v1[i]) * 500 / 5);
-                vwv_buffer.Add(Convert.ToDouble(base_v2[i]) * 500 / 5);
-                wwv_buffer.Add(Convert.ToDouble(base_v3[i]) * 750 / 5);
+                uwv_buffer.Add(base_v1[i] * 500 / 5);
+                vwv_buffer.Add(base_v2[i] * 500 / 5);
+                wwv_buffer.Add(base_v3[i] * 750 / 5);
 
                 // Each current channel is scaled by 12.5 after its own offset. For example, an
                 // input of 1.0 gives (1.039 + 0.083) * 12.5 = 14.025 on channel 1, 12.5 on channel
                 // 2 and 13.5 on channel 3.
-                uwi_buffer.Add((Convert.ToDouble(base_i1[i]) * 1.039 + 0.083) * 50 / 4);
-                vwi_buffer.Add(Convert.ToDouble(base_i2[i]) * 50 / 4);
-                wwi_buffer.Add((Convert.ToDouble(base_i3[i]) + 0.08) * 50 / 4);
+                uwi_buffer.Add((base_i1[i] * 1.039 + 0.083) * 50 / 4);
+                vwi_buffer.Add(base_i2[i] * 50 / 4);
+                wwi_buffer.Add((base_i3[i] + 0.08) * 50 / 4);
 
                 // Per-phase power is the product of the samples just added, so the voltage and
                 // current lists must be filled first.
@@ -153,13 +153,13 @@ namespace IxmeLia
             Record datarecord = new Record(DateTime.Now, pm, new BasetraceHandler(mvm.SetBasetrace), new LogHandler(mvm.AppendLog));
             for (int i = 0; i < data_length; i++)
             {
-                uwv_buffer.Add(Convert.ToDouble(data_v1[i]) * 500 / 5);
-                vwv_buffer.Add(Convert.ToDouble(data_v2[i]) * 500 / 5);
-                wwv_buffer.Add(Convert.ToDouble(data_v3[i]) * 750 / 5);
+                uwv_buffer.Add(data_v1[i] * 500 / 5);
+                vwv_buffer.Add(data_v2[i] * 500 / 5);
+                wwv_buffer.Add(data_v3[i] * 750 / 5);
 
-                uwi_buffer.Add((Convert.ToDouble(data_i1[i]) * 1.039 + 0.083) * 50 / 4);
-                vwi_buffer.Add(Convert.ToDouble(data_i2[i]) * 50 / 4);
-                wwi_buffer.Add((Convert.ToDouble(data_i3[i]) + 0.08) * 50 / 4);
+                uwi_buffer.Add((data_i1[i] * 1.039 + 0.083) * 50 / 4);
+                vwi_buffer.Add(data_i2[i] * 50 / 4);
+                wwi_buffer.Add((data_i3[i] + 0.08) * 50 / 4);
 
                 power_buffer.Add(uwv_buffer.Last() * uwi_buffer.Last());
                 power_buffer2.Add(vwv_buffer.Last() * vwi_buffer.Last());
@@ -247,10 +247,9 @@ namespace IxmeLia
                 double i1 = (base_i1[i] * 1.039 + 0.083) * 50 / 4;
 
 
-                WaveformPosition position = WaveformPosition.None;
                 // The position is taken from the current itself, with a threshold of 0.5, because
                 // there is no power trace here.
-                position = tracebase_I1.LinkedWaveform.AddDataWithPositionCheck(i1, 0.5, 200);
+                WaveformPosition position = tracebase_I1.LinkedWaveform.AddDataWithPositionCheck(i1, 0.5, 200);
                 tracebase_V1.LinkedWaveform.AddData(v1, 200, position);
             }
             baserecord.TraceCollection.Add(tracebase_V1);
@@ -275,9 +274,7 @@ namespace IxmeLia
                 double v1 = data_v1[i] * 500 / 5;
                 double i1 = (data_i1[i] * 1.039 + 0.083) * 50 / 4;
 
-                WaveformPosition position = WaveformPosition.None;
-                
-                position = tracedata_I1.LinkedWaveform.AddDataWithPositionCheck(i1, 0.5, 200);
+                WaveformPosition position = tracedata_I1.LinkedWaveform.AddDataWithPositionCheck(i1, 0.5, 200);
                 tracedata_V1.LinkedWaveform.AddData(v1, 200, position);
             }
             datarecord.TraceCollection.Add(tracedata_V1);
@@ -343,13 +340,13 @@ namespace IxmeLia
 
             for (int i = 0; i < base_length; i++)
             {
-                uwv_buffer.Add(Convert.ToDouble(base_v1[i]) * 500 / 5);
-                vwv_buffer.Add(Convert.ToDouble(base_v2[i]) * 500 / 5);
-                wwv_buffer.Add(Convert.ToDouble(base_v3[i]) * 750 / 5);
+                uwv_buffer.Add(base_v1[i] * 500 / 5);
+                vwv_buffer.Add(base_v2[i] * 500 / 5);
+                wwv_buffer.Add(base_v3[i] * 750 / 5);
 
-                uwi_buffer.Add((Convert.ToDouble(base_i1[i]) * 1.039 + 0.083) * 50 / 4);
-                vwi_buffer.Add(Convert.ToDouble(base_i2[i]) * 50 / 4);
-                wwi_buffer.Add((Convert.ToDouble(base_i3[i]) + 0.08) * 50 / 4);
+                uwi_buffer.Add((base_i1[i] * 1.039 + 0.083) * 50 / 4);
+                vwi_buffer.Add(base_i2[i] * 50 / 4);
+                wwi_buffer.Add((base_i3[i] + 0.08) * 50 / 4);
 
 
                 power_buffer.Add(uwv_buffer.Last() * uwi_buffer.Last());
@@ -357,8 +354,8 @@ namespace IxmeLia
                 power_buffer3.Add(wwv_buffer.Last() * wwi_buffer.Last());
 
                 // The pressure scale is 300 * 0.0689 = 20.67, so an input of 1.0 gives 20.67.
-                pres1_buffer.Add(Convert.ToDouble(base_p1[i]) * 300 * 0.0689);
-                pres2_buffer.Add(Convert.ToDouble(base_p2[i]) * 300 * 0.0689);
+                pres1_buffer.Add(base_p1[i] * 300 * 0.0689);
+                pres2_buffer.Add(base_p2[i] * 300 * 0.0689);
             }
 
 
@@ -436,20 +433,20 @@ namespace IxmeLia
 
             for (int i = 0; i < data_length; i++)
             {
-                uwv_buffer.Add(Convert.ToDouble(data_v1[i]) * 500 / 5);
-                vwv_buffer.Add(Convert.ToDouble(data_v2[i]) * 500 / 5);
-                wwv_buffer.Add(Convert.ToDouble(data_v3[i]) * 750 / 5);
+                uwv_buffer.Add(data_v1[i] * 500 / 5);
+                vwv_buffer.Add(data_v2[i] * 500 / 5);
+                wwv_buffer.Add(data_v3[i] * 750 / 5);
 
-                uwi_buffer.Add((Convert.ToDouble(data_i1[i]) * 1.039 + 0.083) * 50 / 4);
-                vwi_buffer.Add(Convert.ToDouble(data_i2[i]) * 50 / 4);
-                wwi_buffer.Add((Convert.ToDouble(data_i3[i]) + 0.08) * 50 / 4);
+                uwi_buffer.Add((data_i1[i] * 1.039 + 0.083) * 50 / 4);
+                vwi_buffer.Add(data_i2[i] * 50 / 4);
+                wwi_buffer.Add((data_i3[i] + 0.08) * 50 / 4);
 
                 power_buffer.Add(uwv_buffer.Last() * uwi_buffer.Last());
                 power_buffer2.Add(vwv_buffer.Last() * vwi_buffer.Last());
                 power_buffer3.Add(wwv_buffer.Last() * wwi_buffer.Last());
 
-                pres1_buffer.Add(Convert.ToDouble(data_p1[i]) * 300 * 0.0689);
-                pres2_buffer.Add(Convert.ToDouble(data_p2[i]) * 300 * 0.0689);
+                pres1_buffer.Add(data_p1[i] * 300 * 0.0689);
+                pres2_buffer.Add(data_p2[i] * 300 * 0.0689);
 
             }
             //record part
