@@ -217,7 +217,7 @@ namespace IxmeLia
             // AdvancedExceptions on; other objects are logged with their type name. A null
             // argument reaches the last branch and throws on GetType.
             if (o is string message)
-                LogText += @message + "\n";
+                LogText += message + "\n";
             else if (o is Exception exception)
             {
                 if (AdvancedExceptions == true)
